@@ -1,0 +1,1 @@
+namespace AnimationOrTween { public enum EnableCondition { DoNothing = 0, EnableThenPlay = 1, IgnoreDisabledState = 2 } }

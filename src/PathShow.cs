@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class PathShow : MonoBehaviour 
+{
+	public Transform[] AllPaths;
+	public Color Cgizmoz;
+	void OnDrawGizmos()
+	{
+		AllPaths = GetComponentsInChildren<Transform>();
+		
+		// Index 0 is this transform, so starting at i>1 means no line ever touches the root.
+		for(int i =0; i < AllPaths.Length ; i++)
+		{
+			if(i>1 && AllPaths[i] != transform)
+			{
+				int a=i-1;
+				Gizmos.DrawLine(AllPaths[a].position,AllPaths[i].position);
+			}
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class VehicleParking : MonoBehaviour 
+{
+	VehicleControl vehControl;
+	RotateArrow rotArrow;
+	Handbrake handBrake;
+	public bool isParked,isActive;
+	
+	void Start () 
+	{
+		// Each car's Start resets these, so the shared counter restarts at each scene load.
+		PlayerPrefs.SetInt("currentCar",0);
+		PlayerPrefs.SetInt("currentVehicleFollow",0);
+		isParked=false;
+		vehControl=GetComponent<VehicleControl>();
+		rotArrow=GetComponent<RotateArrow>();
+		handBrake=GetComponent<Handbrake>();
+	}
+	
+
+	void Update () 
+	{
+	
+	}
+	
+	void OnTriggerEnter (Collider col) 
+	{
+		if(col.collider.tag=="parking" && isParked==false)
+		{
+			// Disabling the spot and setting isParked make each car count once.
+			col.collider.gameObject.SetActive(false);
+			isParked=true;
+			vehControl.enabled=false;
+			rotArrow.enabled=false;
+			handBrake.enabled=false;
+			rigidbody.isKinematic=true;
+			// currentCar stops at 3, so a fourth or later car reuses the last index.
+			if(PlayerPrefs.GetInt("currentCar") <=2)
+			{
+				
+				PlayerPrefs.SetInt("currentCar",PlayerPrefs.GetInt("currentCar")+1);
+			}
+			
+			GameObject.FindWithTag("MainCamera").GetComponent<VehicleManager>().NextCar();
+
+		}
+	}
+}
