@@ -197,7 +197,7 @@ public class GamePlayManager : MonoBehaviour
 
 	public void Btn_TrainStart()
 	{
-
+		GameObject.Find("Train").GetComponent<TrainManager>().StartTrain();
 	}
 
 	/// <summary>
