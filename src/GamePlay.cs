@@ -49,8 +49,8 @@ public class GamePlay : MonoBehaviour
 		{
 		
 		}
-		// Once delay runs out, this scores and succeeds a single time, because isParked2 is then
-		// cleared.
+		// Once delay runs out, this scores and succeeds a single time, because isParked1 and
+		// isParked2 are then cleared.
 		if(isParked2)
 		{
 		delay -=Time.deltaTime; //time calculation
@@ -69,6 +69,7 @@ public class GamePlay : MonoBehaviour
 			GameObject.FindWithTag("MainCamera").GetComponent<GamePlayManager>().Dialog_Successed();
 			coinsAnimation.SetActive(true);
 		    temp.SetActive(false);
+			isParked1=false;
 			isParked2=false;
 				}
 		}

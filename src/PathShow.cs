@@ -6,6 +6,7 @@ public class PathShow : MonoBehaviour
 	public Color Cgizmoz;
 	void OnDrawGizmos()
 	{
+		Gizmos.color = Cgizmoz;
 		AllPaths = GetComponentsInChildren<Transform>();
 		
 		// Index 0 is this transform, so starting at i>1 means no line ever touches the root.

@@ -35,8 +35,8 @@ public class VehicleParking : MonoBehaviour
 			rotArrow.enabled=false;
 			handBrake.enabled=false;
 			rigidbody.isKinematic=true;
-			// currentCar stops at 3, so a fourth or later car reuses the last index.
-			if(PlayerPrefs.GetInt("currentCar") <=2)
+			// currentCar stops at the number of transport cars.
+			if(PlayerPrefs.GetInt("currentCar") < GameObject.FindWithTag("MainCamera").GetComponent<VehicleManager>().transportCars.Count)
 			{
 				
 				PlayerPrefs.SetInt("currentCar",PlayerPrefs.GetInt("currentCar")+1);

@@ -85,6 +85,34 @@ public class GameTests
 	}
 
 	[Fact]
+	public void ParkingAFourthCarStillSucceeds()
+	{
+		Play("load 2");
+		var vehicles = Get("MainCamera").GetComponent<VehicleManager>();
+		var car = new GameObject("Car4");
+		car.transform.position = new Vector3(40, 0, 0);
+		car.AddComponent<VehicleParking>();
+		car.AddComponent<VehicleControl>();
+		car.AddComponent<RotateArrow>();
+		car.AddComponent<Handbrake>();
+		car.AddComponent<Rigidbody>().isKinematic = true;
+		car.AddComponent<Collider>();
+		var parking = new GameObject("Parking4") { tag = "parking" };
+		parking.transform.position = new Vector3(40, 0, 30);
+		parking.AddComponent<Collider>().isTrigger = true;
+		parking.SetActive(false);
+		vehicles.transportCars.Add(car.transform);
+		var copy = new GameObject("TrainCar4");
+		copy.SetActive(false);
+		vehicles.alreadyHiddenCars.Add(copy.transform);
+		vehicles.parkings.Add(parking.transform);
+		Play("wait 2.5", "click ButtonStart", "move Car1 10 0 30", "move Car2 20 0 30", "move Car3 30 0 30");
+		Assert.False(Shown("dia_success"));
+		Play("move Car4 40 0 30");
+		Assert.True(Shown("dia_success") && Shown("TrainCar4"));
+	}
+
+	[Fact]
 	public void TrainRunsTheWaypointsToTheFinish()
 	{
 		StartLevel(3);
@@ -114,6 +142,8 @@ public class GameTests
 		Play("wait 1");
 		Assert.True(Shown("dia_success"));
 		Assert.False(Shown("BusStop2"));
+		Assert.False(Shown("objective"));
+		Assert.Equal(600, PlayerPrefs.GetInt("totalScore"));
 	}
 
 	[Fact]
