@@ -102,7 +102,7 @@ public static class Example
 		return script;
 	}
 
-	static GameObject Place(string name, float x, float z, bool active = true, Transform parent = null)
+	public static GameObject Place(string name, float x, float z, bool active = true, Transform parent = null)
 	{
 		var o = new GameObject(name);
 		o.transform.position = new Vector3(x, 0, z);
@@ -112,7 +112,7 @@ public static class Example
 		return o;
 	}
 
-	static GameObject Trigger(string name, string tag, float x, float z)
+	public static GameObject Trigger(string name, string tag, float x, float z)
 	{
 		var o = Place(name, x, z);
 		o.tag = tag;

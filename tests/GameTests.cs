@@ -89,22 +89,17 @@ public class GameTests
 	{
 		Play("load 2");
 		var vehicles = Get("MainCamera").GetComponent<VehicleManager>();
-		var car = new GameObject("Car4");
-		car.transform.position = new Vector3(40, 0, 0);
+		var car = Example.Place("Car4", 40, 0);
 		car.AddComponent<VehicleParking>();
 		car.AddComponent<VehicleControl>();
 		car.AddComponent<RotateArrow>();
 		car.AddComponent<Handbrake>();
 		car.AddComponent<Rigidbody>().isKinematic = true;
 		car.AddComponent<Collider>();
-		var parking = new GameObject("Parking4") { tag = "parking" };
-		parking.transform.position = new Vector3(40, 0, 30);
-		parking.AddComponent<Collider>().isTrigger = true;
+		var parking = Example.Trigger("Parking4", "parking", 40, 30);
 		parking.SetActive(false);
 		vehicles.transportCars.Add(car.transform);
-		var copy = new GameObject("TrainCar4");
-		copy.SetActive(false);
-		vehicles.alreadyHiddenCars.Add(copy.transform);
+		vehicles.alreadyHiddenCars.Add(Example.Place("TrainCar4", 40, 60, false).transform);
 		vehicles.parkings.Add(parking.transform);
 		Play("wait 2.5", "click ButtonStart", "move Car1 10 0 30", "move Car2 20 0 30", "move Car3 30 0 30");
 		Assert.False(Shown("dia_success"));
