@@ -23,7 +23,7 @@ public class GamePlay : MonoBehaviour
 	public float speed;
 	public bool isParked1,isParked2;
 	private bool IsStartDetection;
-	private GameObject temp;
+	private GameObject busStop2;
 	public int mCount;
 	/// <summary>
 	/// One countdown serves both stops. Entering BusStop2 resets it to 4, but stop one uses
@@ -68,7 +68,7 @@ public class GamePlay : MonoBehaviour
 			GameObject.FindWithTag("MainCamera").GetComponent<GamePlayManager>().ScoreCal();
 			GameObject.FindWithTag("MainCamera").GetComponent<GamePlayManager>().Dialog_Successed();
 			coinsAnimation.SetActive(true);
-		    temp.SetActive(false);
+		    busStop2.SetActive(false);
 			isParked1=false;
 			isParked2=false;
 				}
@@ -155,7 +155,7 @@ public class GamePlay : MonoBehaviour
 			GetComponent<Counter>().StartDetection2(true);
 			IsStartDetection=true;
 			delay=4;
-			temp=col.collider.gameObject;
+			busStop2=col.collider.gameObject;
 		}
 
 	}
