@@ -229,9 +229,9 @@ public class GamePlayManager : MonoBehaviour
 	/// Picks the help text by scene build index. Any other index leaves helpText unchanged. Both
 	/// branches set the same text.
 	/// </summary>
-	public void HelpController(int a)
+	public void HelpController(int level)
 	{
-		switch(a)
+		switch(level)
 		{
 			//Level 2,5,8,11
 		case 2:
