@@ -102,7 +102,7 @@ public static class Example
 		return script;
 	}
 
-	public static GameObject Place(string name, float x, float z, bool active = true, Transform parent = null)
+	static GameObject Place(string name, float x, float z, bool active = true, Transform parent = null)
 	{
 		var o = new GameObject(name);
 		o.transform.position = new Vector3(x, 0, z);
@@ -112,7 +112,7 @@ public static class Example
 		return o;
 	}
 
-	public static GameObject Trigger(string name, string tag, float x, float z)
+	static GameObject Trigger(string name, string tag, float x, float z)
 	{
 		var o = Place(name, x, z);
 		o.tag = tag;
@@ -145,22 +145,26 @@ public static class Example
 		vehicles.alreadyHiddenCars = new List<Transform>();
 		vehicles.parkings = new List<Transform>();
 		for (int i = 1; i <= 3; i++)
-		{
-			var car = Place("Car" + i, 10 * i, 0);
-			car.AddComponent<VehicleParking>();
-			car.AddComponent<VehicleControl>();
-			car.AddComponent<RotateArrow>();
-			car.AddComponent<Handbrake>();
-			car.AddComponent<Rigidbody>().isKinematic = i > 1;
-			car.AddComponent<Collider>();
-			Place("Wheel" + i, 10 * i, 0, true, car.transform).AddComponent<WheelRotatingScript>();
-			vehicles.transportCars.Add(car.transform);
-			vehicles.alreadyHiddenCars.Add(Place("TrainCar" + i, 10 * i, 60, false).transform);
-			var parking = Trigger("Parking" + i, "parking", 10 * i, 30);
-			parking.SetActive(i == 1);
-			vehicles.parkings.Add(parking.transform);
-		}
+			Car(vehicles, i);
 		return vehicles.transportCars[0];
+	}
+
+	/// <summary>Adds car i at x 10*i: the car, its hidden TrainCar copy and its parking spot, shown only for the first.</summary>
+	public static void Car(VehicleManager vehicles, int i)
+	{
+		var car = Place("Car" + i, 10 * i, 0);
+		car.AddComponent<VehicleParking>();
+		car.AddComponent<VehicleControl>();
+		car.AddComponent<RotateArrow>();
+		car.AddComponent<Handbrake>();
+		car.AddComponent<Rigidbody>().isKinematic = i > 1;
+		car.AddComponent<Collider>();
+		Place("Wheel" + i, 10 * i, 0, true, car.transform).AddComponent<WheelRotatingScript>();
+		vehicles.transportCars.Add(car.transform);
+		vehicles.alreadyHiddenCars.Add(Place("TrainCar" + i, 10 * i, 60, false).transform);
+		var parking = Trigger("Parking" + i, "parking", 10 * i, 30);
+		parking.SetActive(i == 1);
+		vehicles.parkings.Add(parking.transform);
 	}
 
 	static Transform Train()

@@ -88,19 +88,7 @@ public class GameTests
 	public void ParkingAFourthCarStillSucceeds()
 	{
 		Play("load 2");
-		var vehicles = Get("MainCamera").GetComponent<VehicleManager>();
-		var car = Example.Place("Car4", 40, 0);
-		car.AddComponent<VehicleParking>();
-		car.AddComponent<VehicleControl>();
-		car.AddComponent<RotateArrow>();
-		car.AddComponent<Handbrake>();
-		car.AddComponent<Rigidbody>().isKinematic = true;
-		car.AddComponent<Collider>();
-		var parking = Example.Trigger("Parking4", "parking", 40, 30);
-		parking.SetActive(false);
-		vehicles.transportCars.Add(car.transform);
-		vehicles.alreadyHiddenCars.Add(Example.Place("TrainCar4", 40, 60, false).transform);
-		vehicles.parkings.Add(parking.transform);
+		Example.Car(Get("MainCamera").GetComponent<VehicleManager>(), 4);
 		Play("wait 2.5", "click ButtonStart", "move Car1 10 0 30", "move Car2 20 0 30", "move Car3 30 0 30");
 		Assert.False(Shown("dia_success"));
 		Play("move Car4 40 0 30");
